@@ -45,7 +45,8 @@ namespace isAdmin
         public void LoadOpensFormInBackground()
         {
             Program.Load();
-            Assert.NotNull(Opened(f => f is frm_checkForAdmin));
+            Form form = Opened(f => f is frm_checkForAdmin);
+            Assert.Equal(ApartmentState.STA, form.Invoke(new Func<ApartmentState>(() => Thread.CurrentThread.GetApartmentState())));
         }
 
         [Fact]
